@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class DestroyWhen : MonoBehaviour {
+	
+	public bool isDistance;
+	public bool isTime;
+	public float startDist;
+	public float endDist;
+	public float life;
+	
+	// Use this for initialization
+	void Start () {
+		// Destroys this object life seconds after Start.
+		Invoke("desroyMe",life);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	private void desroyMe()
+	{
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TapjoyPersistentObject : MonoBehaviour {
+	private Ray ray;
+	private RaycastHit rayCastHit;
+	public TextMesh getTapPointsText;
+}
