@@ -27,6 +27,7 @@ public static class Host {
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Reset();
 		Engine.Register("shooter", Scenes.Shooter);
+		Engine.Register("climber", Scenes.Climber);
 		Application.LoadLevel(scene);
 		Engine.Frame(FrameTime);
 	}

@@ -5,6 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public static class Scenes {
+	const int RockLayer = 8;
+
 	public static void Shooter() {
 		Common();
 		GameObject gm = GameManager(typeof(BfGameManager), typeof(BfLevelManager), typeof(BfLevelButton), typeof(EnemyGenerator));
@@ -43,6 +45,64 @@ public static class Scenes {
 		stick.splatList.AddRange(new[] { Art("splat1"), Art("splat2"), Art("splat3") });
 		stick.gruntList.AddRange(new[] { Clip("grunt1"), Clip("grunt2") });
 		gm.GetComponent<EnemyGenerator>().stickPrefab = stick.gameObject;
+	}
+
+	public static void Climber() {
+		Common();
+		GameObject gm = GameManager(typeof(RpGameManager), typeof(RpLevelManager), typeof(RpLevelButton), typeof(RpObstacleManager));
+		RpGameManager manager = gm.GetComponent<RpGameManager>();
+		manager.scoreText = Label("scoreText", manager.inGamePanel);
+		manager.bestText = Label("bestText", manager.menuPanel);
+		manager.healthBar = Make("healthBar", manager.inGamePanel.transform, true, typeof(RectTransform)).transform;
+		manager.bgSprite = Drawn("background", null, true, "bg0").GetComponent<SpriteRenderer>();
+		manager.grad = Drawn("gradient", null, true, "gradient").transform;
+
+		// Three backgrounds, each with its group of three rock sprites.
+		RpObstacleManager obstacles = gm.GetComponent<RpObstacleManager>();
+		for (int group = 0; group < 3; group++) {
+			manager.spriteLists.Add(Art("bg" + group));
+			for (int type = 0; type < 3; type++)
+				obstacles.rockSpriteLists.Add(Art("rock" + group + "_" + type));
+		}
+		for (int type = 0; type < 3; type++)
+			obstacles.mountainRocks.Add(Block("rock" + type, 7.2f, 3, "rock", RockLayer));
+		obstacles.mountainRocks.ForEach(r => r.AddComponent<Rock>().type = obstacles.mountainRocks.IndexOf(r));
+		obstacles.spikePref = Block("spike", 1, 1, "spike", RockLayer);
+		obstacles.spikePref2 = Block("spike2", 1, 1, "spike2", RockLayer);
+		obstacles.spikeBar = Block("spikeBar", 4, 0.5f, "spikeBar", RockLayer);
+		obstacles.textpref = Engine.Prefab(new GameObject("marker"));
+		obstacles.textpref.AddComponent<TextMesh>();
+		obstacles.textpref.AddComponent<Renderer>();
+		obstacles.textpref.transform.position = new Vector3(2, 0, 0);
+
+		GameObject player = new GameObject("Player", typeof(LineRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource));
+		manager.player = player.transform;
+		ParticleExplosion burst = player.AddComponent<ParticleExplosion>();
+		burst.pixPref = Engine.Prefab(new GameObject("pixel", typeof(SpriteRenderer)));
+		ParticlePixel pixel = burst.pixPref.AddComponent<ParticlePixel>();
+		pixel.speedAmounts = new Vector2(2, 4);
+		pixel.scaleAmounts = new Vector2(0.1f, 0.3f);
+		pixel.colorAmounts = new Vector2(1.5f, 3);
+		burst.parent = new GameObject("particles");
+		burst.explosionColor1 = Color.red;
+		burst.explosionColor2 = new Color(1, 0.5f, 0);
+		burst.partNum = 8;
+		RpMovePlayer move = player.AddComponent<RpMovePlayer>();
+		move.manager = manager;
+		move.smPush = Drawn("push", player.transform, false, "playerPush");
+		move.smHold = Drawn("hold", player.transform, true, "playerHold");
+		move.posLine1 = Make("linePoint1", player.transform, true).transform;
+		move.posLine2 = Make("linePoint2", player.transform, true).transform;
+		move.posLine2.localPosition = new Vector3(-1, 0, 0);
+		move.hSpeed = -1;
+		move.vSpeed = 8;
+		move.gruntList.AddRange(new[] { Clip("grunt1"), Clip("grunt2") });
+		move.layer = 1 << RockLayer;
+
+		SmoothCamera2D follow = GameObject.Find("Main Camera").AddComponent<SmoothCamera2D>();
+		follow.target = player.transform;
+		follow.dampTime = 0.2f;
+		follow.lockX = true;
 	}
 
 	// The persistent objects (made once), the ad and menu objects, and the main camera.
@@ -107,8 +167,9 @@ public static class Scenes {
 	}
 
 	// A prefab with a sprite and a box collider.
-	static GameObject Block(string name, float width, float height, string art) {
+	static GameObject Block(string name, float width, float height, string art, int layer = 0) {
 		GameObject g = Engine.Prefab(new GameObject(name));
+		g.layer = layer;
 		g.AddComponent<SpriteRenderer>().sprite = Art(art);
 		g.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
 		return g;

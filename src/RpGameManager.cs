@@ -70,8 +70,10 @@ public class RpGameManager : MonoBehaviour {
         // clearAll rebuilds the distance markers from manager.level, so level must be set before
         // this call.
         GetComponent<RpObstacleManager>().clearAll();
-        // lvlRand is picked further down, so the rock sprites here use the lvlRand left from the
-        // previous run (0 on the first run).
+        // lvlRand is picked before the wall is built, so the rock sprites match this run's
+        // background.
+        lvlRand = Random.Range(0,spriteLists.Count);
+        bgSprite.sprite = spriteLists[lvlRand];
         GetComponent<RpObstacleManager>().createMountain(100);
         player.transform.position = new Vector3(0.0f,0.0f,0.0f);
         healthBar.localScale = new Vector3(1.0f,1.0f,1.0f);
@@ -81,8 +83,6 @@ public class RpGameManager : MonoBehaviour {
         tutoPanel.SetActive(true);
         levelPanel.SetActive(false);
         hideTuto();
-        lvlRand = Random.Range(0,spriteLists.Count);
-        bgSprite.sprite = spriteLists[lvlRand];
         // The gradient is placed 5.5 units below the target depth. For level 3 (target 70m) it
         // sits at y = -75.5.
         grad.position = new Vector3(0, -(GetComponent<RpLevelManager>().meterList[level - 1] + 5.5f), 0);

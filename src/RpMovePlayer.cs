@@ -84,8 +84,9 @@ public class RpMovePlayer : MonoBehaviour {
     }
     void checkGround(float length)
     {
-        // Three leftward rays are cast at y-1, y and y+1. isGrounded is overwritten each pass, so
-        // only the top ray (y+1) decides the result.
+        // Three leftward rays are cast at y-1, y and y+1. The player is grounded when any of them
+        // hits something that is not a spike.
+        isGrounded = false;
         for(int i = -1; i <= 1; i++)
         {
             Vector3 position = transform.position;
@@ -107,7 +108,7 @@ public class RpMovePlayer : MonoBehaviour {
                 Debug.DrawRay(position , new Vector3(-1,0,0) * length,Color.red);
                  
             }
-            isGrounded = hit.collider!= null && !(hit.collider.name.Contains("spike")); 
+            isGrounded |= hit.collider!= null && !(hit.collider.name.Contains("spike")); 
         }
         
         

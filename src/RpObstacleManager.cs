@@ -14,9 +14,9 @@ public class RpObstacleManager : MonoBehaviour {
 	}
     void makeText()
     {
-        // manager.level is 1-based, so this reads the next level's target. winGame has already
-        // advanced level by the time the next run starts.
-        for(int i = GetComponent<RpLevelManager>().meterList[manager.level]; i > 0 ; i -= 5)
+        // manager.level is 1-based. Counting starts 10m past the level's target, so with the +10
+        // offset below the 0m marker sits at the target depth.
+        for(int i = GetComponent<RpLevelManager>().meterList[manager.level - 1] + 10; i > 0 ; i -= 5)
         {
             GameObject go = Instantiate(textpref) as GameObject;
             Vector3 pos = go.transform.position;
@@ -24,7 +24,7 @@ public class RpObstacleManager : MonoBehaviour {
             // shown in the label.
             pos.y = -i + 10;
             go.transform.position = pos;
-            go.GetComponent<TextMesh>().text = GetComponent<RpLevelManager>().meterList[manager.level] - i + "m -";
+            go.GetComponent<TextMesh>().text = GetComponent<RpLevelManager>().meterList[manager.level - 1] + 10 - i + "m -";
             go.GetComponent<TextMesh>().renderer.sortingLayerID = 2;
             go.transform.parent = transform;
             
