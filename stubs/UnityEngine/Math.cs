@@ -47,8 +47,6 @@ public struct Vector3 {
 		currentVelocity = (currentVelocity - temp * omega) * exp;
 		return target + (change + temp) * exp;
 	}
-
-	public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
 }
 
 /// <summary>A rotation about z only: the scripts turn sprites in 2D.</summary>
@@ -76,7 +74,6 @@ public struct Color {
 	public static Color white { get { return new Color(1, 1, 1); } }
 	public static Color red { get { return new Color(1, 0, 0); } }
 	public static Color green { get { return new Color(0, 1, 0); } }
-	public override string ToString() { return "RGBA(" + r.ToString("0.00") + ", " + g.ToString("0.00") + ", " + b.ToString("0.00") + ", " + a.ToString("0.00") + ")"; }
 }
 
 public static class Random {
