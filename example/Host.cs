@@ -36,7 +36,7 @@ public static class Host {
 		string[] a = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0)
 			return;
-		string rest = a.Length > 1 ? string.Join(" ", a.Skip(a[0] == "set" ? 4 : a[0] == "send" ? 3 : 2)) : "";
+		string rest = string.Join(" ", a.Skip(a[0] == "set" ? 4 : a[0] == "send" ? 3 : 2));
 		switch (a[0]) {
 		case "wait":
 			for (int i = (int)Math.Round(float.Parse(a[1]) / FrameTime); i > 0 && !Engine.quit; i--)
