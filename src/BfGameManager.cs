@@ -108,8 +108,8 @@ public class BfGameManager : MonoBehaviour {
 	public void levelComplete()
 	{
 		// Level is raised before the save, so the stored best is the next level, and that unlocks
-		// its button.
-		level ++;
+		// its button. After the last level it stays, as the lists hold no level past it.
+		if(level < GetComponent<BfLevelManager>().amoList.Count) level ++;
 		saveBest();
 		isGame = false;
 		nextLevelPanel.SetActive(true);

@@ -27,7 +27,7 @@ public class EnemyGenerator : MonoBehaviour {
 	void Update () {
 		if(Input.GetKeyDown(KeyCode.Space))
 		{
-			clearList(0);
+			clearList(level);
 		}
 		
 		if(manager.isGame)

@@ -86,7 +86,7 @@ public class GirlBehavior : MonoBehaviour {
 		{
 			scale.x = 1;
 			transform.localScale = scale;
-			scaleAH.y = -1;
+			scaleAH.y = 1;
 			armH.localScale = scaleAH;
 		}
 		

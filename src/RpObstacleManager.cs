@@ -47,17 +47,16 @@ public class RpObstacleManager : MonoBehaviour {
             {
                 int rand = 0;
                 // Higher levels draw from a smaller range, so the 3 obstacle values (0–2) come up
-                // more often. At levels 10 and 15 none of the branches match and rand stays 0, so
-                // every eligible row gets a spike.
+                // more often.
                 if(manager.level > 15){
                     
                     rand = Random.Range(0,3);
-                } else if(manager.level < 15 && manager.level > 10)
+                } else if(manager.level <= 15 && manager.level > 10)
                 {
                     
                     rand = Random.Range(0,5);
                 }
-                else if(manager.level < 10)
+                else if(manager.level <= 10)
                 {
                     rand = Random.Range(0,7);
                 }

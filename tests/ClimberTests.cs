@@ -39,6 +39,10 @@ public class ClimberTests : HostTest {
 		Assert.Equal(-70, zero.transform.position.y);
 		Assert.Equal(-75.5f, Manager.grad.position.y);
 		Assert.True(Manager.isGame && Manager.inGamePanel.activeSelf);
+		foreach (int level in new[] { 10, 15 }) {
+			Run("send GameManager startGame " + level);
+			Assert.NotEmpty(Built("spikeBar"));
+		}
 	}
 
 	[Fact]

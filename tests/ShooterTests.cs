@@ -63,6 +63,10 @@ public class ShooterTests : HostTest {
 		Assert.Same(Named("GameManager").transform, figure.transform.parent);
 		Run("wait 1");
 		Assert.Equal(2, Figures().Count);
+		Run("key space");
+		Assert.Empty(Figures());
+		Run("wait 1");
+		Assert.Single(Figures());
 	}
 
 	[Fact]
@@ -74,10 +78,14 @@ public class ShooterTests : HostTest {
 		Assert.Contains("[sound] gunShot", shot);
 		Assert.Equal(12, Manager.amo);
 		Run("set GameManager BfGameManager amo 0");
-		string empty = Run("click 5 0.3");
+		string empty = Run("click -5 0.3");
 		Assert.Contains("[sound] emptyGun", empty);
 		Assert.Equal(0, Manager.amo);
 		Assert.Single(Engine.Objects, g => g.name == "bullet(Clone)");
+		GirlBehavior girl = Get<GirlBehavior>("TheGirl");
+		Assert.Equal(new[] { -1f, -1f }, new[] { girl.transform.localScale.x, girl.armH.localScale.y });
+		Run("click 5 0.3");
+		Assert.Equal(new[] { 1f, 1f }, new[] { girl.transform.localScale.x, girl.armH.localScale.y });
 	}
 
 	[Fact]
@@ -105,6 +113,8 @@ public class ShooterTests : HostTest {
 		Run("send GameManager nextLevel");
 		Assert.True(LevelButtons()[1].GetComponent<Button>().interactable);
 		Assert.False(LevelButtons()[2].GetComponent<Button>().interactable);
+		Run("send GameManager startGame 20", "set GameManager BfGameManager target 105", "wait 0.1", "send GameManager nextLevel");
+		Assert.Equal(new[] { 20, 0 }, new[] { Manager.level, Manager.target });
 	}
 
 	[Fact]
