@@ -50,10 +50,10 @@ public class BfLevelManager : MonoBehaviour {
 			currentRectTransform.sizeDelta = prefab.sizeDelta;
 			currentRectTransform.localScale = prefab.localScale;
 			
-			BfLevelButton lbl = buttonObject.GetComponent<BfLevelButton>();
+			BfLevelButton levelButton = buttonObject.GetComponent<BfLevelButton>();
 			
-			lbl.manager = this;
-			lbl.index = i;
+			levelButton.manager = this;
+			levelButton.index = i;
 		}
 	}
 	

@@ -11,7 +11,7 @@ public class DestroyWhen : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Destroys this object life seconds after Start.
-		Invoke("desroyMe",life);
+		Invoke("destroyMe",life);
 	}
 	
 	// Update is called once per frame
@@ -19,7 +19,7 @@ public class DestroyWhen : MonoBehaviour {
 		
 	}
 	
-	private void desroyMe()
+	private void destroyMe()
 	{
 		Destroy(gameObject);
 	}

@@ -86,9 +86,9 @@ public class EnemyGenerator : MonoBehaviour {
 	{
 		level = i;
 		
-		foreach (Transform a in transform) 
+		foreach (Transform child in transform) 
 		{
-   			Destroy(a.gameObject);
+   			Destroy(child.gameObject);
 		}
 		
 		// Spawn interval in seconds: 1 for levels 6–9 and 16, 1.5 for 11–14, and 0.75 for all the

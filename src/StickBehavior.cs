@@ -123,9 +123,9 @@ public class StickBehavior : MonoBehaviour {
 		
 		GetComponent<AudioSource>().PlayOneShot(gruntList[Random.Range(0,gruntList.Count)],0.5f);
 		
-		foreach (GameObject c in heartList) 
+		foreach (GameObject heart in heartList) 
 		{
-   			c.SetActive(false);
+   			heart.SetActive(false);
 		}
 	}
 	
