@@ -33,8 +33,7 @@ public class ParticlePixel : MonoBehaviour {
 		colorSpeed = Random.Range(colorAmounts.x,colorAmounts.y);
 		scale = Random.Range(scaleAmounts.x,scaleAmounts.y);
 		
-		Vector3 ps = new Vector3(scale,scale,scale);
-		transform.localScale = ps;
+		transform.localScale = new Vector3(scale,scale,scale);
 		
 	}
 	

@@ -75,8 +75,8 @@ public class RpGameManager : MonoBehaviour {
         lvlRand = Random.Range(0,spriteLists.Count);
         bgSprite.sprite = spriteLists[lvlRand];
         GetComponent<RpObstacleManager>().createMountain(100);
-        player.transform.position = new Vector3(0.0f,0.0f,0.0f);
-        healthBar.localScale = new Vector3(1.0f,1.0f,1.0f);
+        player.transform.position = Vector3.zero;
+        healthBar.localScale = Vector3.one;
         disableAllNotInGame();
         // The tutorial panel is turned on and then hidden at once by hideTuto, so play starts
         // without waiting.

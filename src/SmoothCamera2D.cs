@@ -25,8 +25,7 @@ public class SmoothCamera2D : MonoBehaviour {
             // applied on top. A non-zero add on a locked axis therefore drifts every frame.
             if(lockX == true)
             {
-                Vector3 pos = transform.position;
-                destination.x = pos.x;
+                destination.x = transform.position.x;
             }
             if(lockY == true)
             {
